@@ -1,0 +1,29 @@
+using System.Diagnostics;
+
+public class ContextHolder
+{
+	[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+	private Host host;
+
+	/// <summary>
+	/// Leaves the host null until Host(value) is called.
+	/// </summary>
+	public ContextHolder()
+	{
+	}
+
+	public ContextHolder(Host news)
+	{
+		this.Host(news);
+	}
+
+	public Host Host()
+	{
+		return this.host;
+	}
+
+	public void Host(Host value)
+	{
+		this.host = value;
+	}
+}

@@ -1,0 +1,72 @@
+using System;
+using System.Windows.Forms;
+
+internal static class StoreProbe
+{
+    public static IByteStore CreateStore()
+    {
+        // Callers never get null; a failed check or ordinary error falls back to an empty store.
+        return TryCreateStore() ?? new EmptyByteStore();
+    }
+
+    private static IByteStore TryCreateStore()
+    {
+        try
+        {
+            ByteStore store = new ByteStore();
+            if (!Verify(store))
+            {
+                // A rejected store is never returned, so it is disposed here.
+                store.Dispose();
+                return null;
+            }
+
+            return store;
+        }
+        catch (Exception ex) when (!IsCritical(ex))
+        {
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Only these two exception types pass the filter in TryCreateStore; any other exception yields
+    /// null.
+    /// </summary>
+    private static bool IsCritical(Exception exception)
+    {
+        return exception is System.Threading.ThreadAbortException ||
+               exception is System.Threading.ThreadInterruptedException;
+    }
+
+
+    private static bool Verify(IByteStore store)
+    {
+        byte[] sample = { 0x00, 0x82, 0xFF };
+
+        for (int i = 0; i < sample.Length; i++)
+        {
+            byte value = sample[i];
+            store.__n2567b99cba0bf78aa042de26(i, ref value);
+        }
+
+        if (store.__n9bcedab8aa9071351ac661cc() != sample.Length)
+        {
+            return false;
+        }
+
+        for (int i = 0; i < sample.Length; i++)
+        {
+            store.__n9bcedab8aa9071351ac661cc(i, out byte value);
+            if (value != sample[i])
+                return false;
+        }
+
+        store.__n9bcedab8aa9071351ac661cc();
+
+        if (store.__n9bcedab8aa9071351ac661cc() != 0)
+            return false;
+
+        return true;
+    }
+}
