@@ -28,7 +28,7 @@ internal sealed partial class AppState
     private static Course session;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private static Configuration configuration;
+    private static MultiCourse.Lesson configuration;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private static string settingsPath;
@@ -68,6 +68,7 @@ internal sealed partial class AppState
         CurrentProcess2(Process.GetCurrentProcess());
         ExePath2(CurrentProcess2().MainModule.FileName);
         BaseDirectory2(Path.GetDirectoryName(ExePath2()));
+        SettingsPath2(Path.Combine(Environment.ExpandEnvironmentVariables(AppConstants.ResourceDirectory), "settings.json"));
         string extraIconFile = Path.Combine(BaseDirectory2(), StringDecoder.Decode(-597582505));
         AppIcon(File.Exists(extraIconFile) ? new Icon(extraIconFile) : Icon.ExtractAssociatedIcon(ExePath2()));
     }
@@ -142,12 +143,12 @@ internal sealed partial class AppState
         session = value;
     }
 
-    internal static Configuration Configuration2()
+    internal static MultiCourse.Lesson Configuration2()
     {
         return configuration;
     }
 
-    internal static void Configuration2(Configuration value)
+    internal static void Configuration2(MultiCourse.Lesson value)
     {
         configuration = value;
     }

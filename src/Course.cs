@@ -6,7 +6,7 @@ using System.Collections.Generic;
 public sealed class Course
 {
 	public string Name { set; get; }
-	public List<Configuration> Lessons { get; set; }
+	public List<MultiCourse.Lesson> Lessons { get; set; }
 	public string ProductId { get; set; }
 
 	public string Description { get; set; }

@@ -13,6 +13,16 @@ internal abstract class TypedValue
 
 	public abstract TypedValue Clone();
 
+	public Type emi()
+	{
+		return this.type;
+	}
+
+	public void cqj(Type value)
+	{
+		this.type = value;
+	}
+
 	/// <summary>
 	/// The opcode is fixed per subclass, and each subclass passes its own constant.
 	/// </summary>

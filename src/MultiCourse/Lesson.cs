@@ -6,10 +6,10 @@ namespace MultiCourse
     /// Keys are pinned to the property names, so renaming a parameter changes the serialized form.
     /// </summary>
     [DataContract(Name = nameof(Lesson))]
-    public record Lesson([property: DataMember(Name = nameof(Id))] string Id, 
-        [property: DataMember(Name = nameof(Url))] string Url,
-        [property: DataMember(Name = nameof(Name))] string Name, 
-        [property: DataMember(Name = nameof(VideoId))] string VideoId, 
-        [property: DataMember(Name = nameof(Attachment))] string Attachment, 
-        [property: DataMember(Name = nameof(Description))] string Description);
+    public record Lesson([property: DataMember(Name = nameof(Lesson.Id))] string Id, 
+        [property: DataMember(Name = nameof(Lesson.Url))] string Url,
+        [property: DataMember(Name = nameof(Lesson.Name))] string Name, 
+        [property: DataMember(Name = nameof(Lesson.VideoId))] string VideoId, 
+        [property: DataMember(Name = nameof(Lesson.Attachment))] string Attachment, 
+        [property: DataMember(Name = nameof(Lesson.Description))] string Description);
 }

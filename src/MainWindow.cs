@@ -1,0 +1,18 @@
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+
+[DesignerCategory("none")]
+internal sealed class MainWindow : Form
+{
+    public MainWindow()
+    {
+        Icon = AppState.AppIcon();
+        Text = AppState.CurrentHeader2()?.GetDescription();
+        ListBox courses = new ListBox { Dock = DockStyle.Fill };
+        courses.Items.AddRange(AppState.Settings2().Courses.Select(c => c.DisplayName).ToArray<object>());
+        Controls.Add(courses);
+        // The start-up checks use the window once it has its handle.
+        Load += (s, e) => AppState.MainForm2(this);
+    }
+}
