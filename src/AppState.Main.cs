@@ -46,8 +46,10 @@ internal sealed partial class AppState
 
     private static bool HasAntiCaptureFailed()
     {
-        // 1 asks Windows to show the window black in any capture.
-        return MainForm2() != null && !WindowNative.SetWindowDisplayAffinity(MainForm2().Handle, 1);
+        // 1 asks Windows to show the window black in any capture; a window that is not shown yet,
+        // or closed already, has no handle to protect.
+        Form form = MainForm2();
+        return form != null && form.IsHandleCreated && !WindowNative.SetWindowDisplayAffinity(form.Handle, 1);
     }
 
     private static bool IsRemoteDesktopSession()

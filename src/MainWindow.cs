@@ -12,7 +12,6 @@ internal sealed class MainWindow : Form
         ListBox courses = new ListBox { Dock = DockStyle.Fill };
         courses.Items.AddRange(AppState.Settings2().Courses.Select(c => c.DisplayName).ToArray<object>());
         Controls.Add(courses);
-        // The start-up checks use the window once it has its handle.
-        Load += (s, e) => AppState.MainForm2(this);
+        AppState.MainForm2(this);
     }
 }
