@@ -13,9 +13,13 @@ internal static class InstanceGuard
     /// </summary>
     internal static bool KillOtherInstances(int maxRetry)
     {
-        for (int i = 0; i < maxRetry && OtherInstances().Length > 0; i++)
+        for (int i = 0; i < maxRetry; i++)
         {
-            foreach (Process other in OtherInstances())
+            Process[] others = OtherInstances();
+            if (others.Length == 0)
+                return true;
+
+            foreach (Process other in others)
             {
                 try
                 {
