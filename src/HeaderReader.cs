@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using System.Text;
-using System.Xml;
 
 internal static class HeaderReader
 {
@@ -19,10 +18,6 @@ internal static class HeaderReader
             return header.Info == null ? null : header;
         }
         catch (SerializationException)
-        {
-            return null;
-        }
-        catch (XmlException)
         {
             return null;
         }
