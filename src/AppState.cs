@@ -349,7 +349,7 @@ internal sealed partial class AppState
     {
         Log.Write(StringDecoder.Decode(-597582275), false, false);
         string[] args = Environment.GetCommandLineArgs();
-        if (args == null || args.Length != 2 || args[1] == null || args[1].Length < 2)
+        if (args == null || args.Length != 2 || args[1] == null || args[1].Trim().Length < 3)
         {
             LoadSettings();
             return;

@@ -57,6 +57,7 @@ public sealed class PackageArchive
     {
         string[] dataFiles = Directory.GetFiles(sourceDirectory, StringDecoder.Decode(-597583789), SearchOption.AllDirectories);
 
+        entries.Clear();
         foreach (string dataFile in dataFiles)
             AddFile(dataFile);
 
@@ -65,7 +66,7 @@ public sealed class PackageArchive
 
         ushort numFiles = Convert.ToUInt16(entries.Count);
 
-        using (FileStream stream = File.OpenWrite(outPath))
+        using (FileStream stream = File.Create(outPath))
         {
             using (BinaryWriter bw = new BinaryWriter(stream))
             {
@@ -199,31 +200,36 @@ public sealed class PackageArchive
             AppState.ExitApplication(ExitReason.Failed, false);
         }
 
-        List<FileEntry> contentsInfo = ReadEntries(inStream);
-
-        foreach (FileEntry info in contentsInfo)
+        try
         {
-            string destPath = Path.Combine(destFolder, info.Name());
+            List<FileEntry> contentsInfo = ReadEntries(inStream);
 
-            if (!IsInsideFolder(destFolder, destPath))
-                throw new InvalidDataException("Package entry name points outside the destination folder: " + info.Name());
-
-            if (info.IsUpToDate(destPath))
-                continue; //Only replace the file if needed
-
-            string parentDirectory = Path.GetDirectoryName(destPath);
-            if (!Directory.Exists(parentDirectory))
-                Directory.CreateDirectory(parentDirectory);
-
-            using (FileStream outStream = File.Open(destPath, FileMode.Create, FileAccess.Write, FileShare.Write))
+            foreach (FileEntry info in contentsInfo)
             {
-                CopyRange(inStream, outStream, info.Offset(), info.Size());
-                outStream.Dispose();
+                string destPath = Path.Combine(destFolder, info.Name());
+
+                if (!IsInsideFolder(destFolder, destPath))
+                    throw new InvalidDataException("Package entry name points outside the destination folder: " + info.Name());
+
+                if (info.IsUpToDate(destPath))
+                    continue; //Only replace the file if needed
+
+                string parentDirectory = Path.GetDirectoryName(destPath);
+                if (!Directory.Exists(parentDirectory))
+                    Directory.CreateDirectory(parentDirectory);
+
+                using (FileStream outStream = File.Open(destPath, FileMode.Create, FileAccess.Write, FileShare.Write))
+                {
+                    CopyRange(inStream, outStream, info.Offset(), info.Size());
+                    outStream.Dispose();
+                }
+
+                FileEntry.ApplyTimestamp(destPath, info.Timestamp());
             }
-
-            FileEntry.ApplyTimestamp(destPath, info.Timestamp());
         }
-
-        inStream.Dispose();
+        finally
+        {
+            inStream.Dispose();
+        }
     }
 }

@@ -49,13 +49,13 @@ internal sealed class RegistryEntry
 		bool flag = value_state;
 		if (flag)
 		{
-			RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(StringDecoder.cdu(-597570676) + this.AppName());
+			using RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(StringDecoder.cdu(-597570676) + this.AppName());
 			// A null name sets the key's default value.
 			registryKey.SetValue(null, this.AppName());
 			registryKey.SetValue(StringDecoder.cdu(-597570460), string.Empty);
-			RegistryKey registryKey2 = registryKey.CreateSubKey(StringDecoder.cdu(-597570441));
+			using RegistryKey registryKey2 = registryKey.CreateSubKey(StringDecoder.cdu(-597570441));
 			registryKey2.SetValue(null, this.IconPath());
-			RegistryKey registryKey3 = registryKey.CreateSubKey(StringDecoder.cdu(-597570495));
+			using RegistryKey registryKey3 = registryKey.CreateSubKey(StringDecoder.cdu(-597570495));
 			registryKey3.SetValue(null, this.Command());
 		}
 		else

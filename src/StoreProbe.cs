@@ -62,7 +62,7 @@ internal static class StoreProbe
                 return false;
         }
 
-        store.__n9bcedab8aa9071351ac661cc();
+        store.Clear();
 
         if (store.__n9bcedab8aa9071351ac661cc() != 0)
             return false;
