@@ -49,8 +49,8 @@ internal sealed class AdPopup : Form
     }
     private void InitializeBanner()
     {
-        if (AppState.Settings2().Ads == null || AppState.Settings2().Ads.ShowBannerStatus == BannerStatus2.Disable) { return; }
-        IEnumerable<BannerItem> banners = AppState.Settings2().Ads.Banners?.Where(b => b.Visible);
+        if (AppState.Settings().Ads == null || AppState.Settings().Ads.ShowBannerStatus == BannerStatus2.Disable) { return; }
+        IEnumerable<BannerItem> banners = AppState.Settings().Ads.Banners?.Where(b => b.Visible);
         if (banners == null || banners.Count() == 0) { return; }
         BannerItem banner = banners.OrderBy(b => b.Order).First();
         PictureBox pictureBox = new PictureBox() { Dock = DockStyle.Fill, BorderStyle = BorderStyle.None };

@@ -40,7 +40,7 @@ internal sealed partial class AppState
     private static bool IsRemoteDebuggerAttached()
     {
         bool present = false;
-        WindowNative.CheckRemoteDebuggerPresent(CurrentProcess2().Handle, ref present);
+        WindowNative.CheckRemoteDebuggerPresent(CurrentProcess().Handle, ref present);
         return present;
     }
 
@@ -48,7 +48,7 @@ internal sealed partial class AppState
     {
         // 1 asks Windows to show the window black in any capture; a window that is not shown yet,
         // or closed already, has no handle to protect.
-        Form form = MainForm2();
+        Form form = MainForm();
         return form != null && form.IsHandleCreated && !WindowNative.SetWindowDisplayAffinity(form.Handle, 1);
     }
 

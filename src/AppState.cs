@@ -62,33 +62,33 @@ internal sealed partial class AppState
 
     static AppState()
     {
-        StartTime2(DateTime.Now);
-        StartupTask2(new Task(() => Decoding.Initialize()));
-        StartupTask2().Start();
-        CurrentProcess2(Process.GetCurrentProcess());
-        ExePath2(CurrentProcess2().MainModule.FileName);
-        BaseDirectory2(Path.GetDirectoryName(ExePath2()));
-        SettingsPath2(Path.Combine(Environment.ExpandEnvironmentVariables(AppConstants.ResourceDirectory), "settings.json"));
-        string extraIconFile = Path.Combine(BaseDirectory2(), StringDecoder.Decode(-597582505));
-        AppIcon(File.Exists(extraIconFile) ? new Icon(extraIconFile) : Icon.ExtractAssociatedIcon(ExePath2()));
+        StartTime(DateTime.Now);
+        StartupTask(new Task(() => Decoding.Initialize()));
+        StartupTask().Start();
+        CurrentProcess(Process.GetCurrentProcess());
+        ExePath(CurrentProcess().MainModule.FileName);
+        BaseDirectory(Path.GetDirectoryName(ExePath()));
+        SettingsPath(Path.Combine(Environment.ExpandEnvironmentVariables(AppConstants.ResourceDirectory), "settings.json"));
+        string extraIconFile = Path.Combine(BaseDirectory(), StringDecoder.Decode(-597582505));
+        AppIcon(File.Exists(extraIconFile) ? new Icon(extraIconFile) : Icon.ExtractAssociatedIcon(ExePath()));
     }
 
-    internal static Form MainForm2()
+    internal static Form MainForm()
     {
         return mainForm;
     }
 
-    internal static void MainForm2(Form value)
+    internal static void MainForm(Form value)
     {
         mainForm = value;
     }
 
-    internal static MultiCourse.Settings Settings2()
+    internal static MultiCourse.Settings Settings()
     {
         return settings;
     }
 
-    internal static void Settings2(MultiCourse.Settings value)
+    internal static void Settings(MultiCourse.Settings value)
     {
         settings = value;
     }
@@ -96,16 +96,16 @@ internal sealed partial class AppState
     internal static string[] CollectSerials()
     {
         List<string> filterStrings = new List<string>();
-        if (Settings2() != null)
+        if (Settings() != null)
         {
-            if (Settings2().Serials != null && Settings2().Serials.Count > 0)
+            if (Settings().Serials != null && Settings().Serials.Count > 0)
             {
-                filterStrings.AddRange(Settings2().Serials);
+                filterStrings.AddRange(Settings().Serials);
             }
 
-            if (Settings2().Licenses != null && Settings2().Licenses.Count > 0)
+            if (Settings().Licenses != null && Settings().Licenses.Count > 0)
             {
-                filterStrings.AddRange(Settings2().Licenses.Select(l => l.Serial));
+                filterStrings.AddRange(Settings().Licenses.Select(l => l.Serial));
             }
         }
 
@@ -123,129 +123,129 @@ internal sealed partial class AppState
         appIcon = value;
     }
 
-    internal static Task StartupTask2()
+    internal static Task StartupTask()
     {
         return startupTask;
     }
 
-    private static void StartupTask2(Task value)
+    private static void StartupTask(Task value)
     {
         startupTask = value;
     }
 
-    internal static Course Session2()
+    internal static Course Session()
     {
         return session;
     }
 
-    internal static void Session2(Course value)
+    internal static void Session(Course value)
     {
         session = value;
     }
 
-    internal static MultiCourse.Lesson Configuration2()
+    internal static MultiCourse.Lesson Configuration()
     {
         return configuration;
     }
 
-    internal static void Configuration2(MultiCourse.Lesson value)
+    internal static void Configuration(MultiCourse.Lesson value)
     {
         configuration = value;
     }
 
-    internal static string SettingsPath2()
+    internal static string SettingsPath()
     {
         return settingsPath;
     }
 
-    private static void SettingsPath2(string value)
+    private static void SettingsPath(string value)
     {
         settingsPath = value;
     }
 
-    internal static string ServerUrl2()
+    internal static string ServerUrl()
     {
         return serverUrl;
     }
 
-    internal static void ServerUrl2(string value)
+    internal static void ServerUrl(string value)
     {
         serverUrl = value;
     }
 
-    internal static string ClientToken2()
+    internal static string ClientToken()
     {
         return clientToken;
     }
 
-    internal static void ClientToken2(string value)
+    internal static void ClientToken(string value)
     {
         clientToken = value;
     }
 
-    internal static int RetryCount2()
+    internal static int RetryCount()
     {
         return retryCount;
     }
-    internal static void RetryCount2(int value)
+    internal static void RetryCount(int value)
     {
         retryCount = value;
     }
 
-    internal static DateTime StartTime2()
+    internal static DateTime StartTime()
     {
         return startTime;
     }
 
-    private static void StartTime2(DateTime value)
+    private static void StartTime(DateTime value)
     {
         startTime = value;
     }
 
-    internal static Process CurrentProcess2()
+    internal static Process CurrentProcess()
     {
         return currentProcess;
     }
 
-    private static void CurrentProcess2(Process value)
+    private static void CurrentProcess(Process value)
     {
         currentProcess = value;
     }
 
-    internal static string LicensePath2()
+    internal static string LicensePath()
     {
         return licensePath;
     }
 
-    internal static void LicensePath2(string value)
+    internal static void LicensePath(string value)
     {
         licensePath = value;
     }
 
-    internal static string ExePath2()
+    internal static string ExePath()
     {
         return exePath;
     }
-    private static void ExePath2(string value)
+    private static void ExePath(string value)
     {
         exePath = value;
     }
 
-    internal static string BaseDirectory2()
+    internal static string BaseDirectory()
     {
         return baseDirectory;
     }
-    private static void BaseDirectory2(string value)
+    private static void BaseDirectory(string value)
     {
         baseDirectory = value;
     }
 
-    internal static Header CurrentHeader2()
+    internal static Header CurrentHeader()
     {
         return currentHeader;
     }
 
-    internal static void CurrentHeader2(Header value)
+    internal static void CurrentHeader(Header value)
     {
         currentHeader = value;
     }
@@ -258,23 +258,23 @@ internal sealed partial class AppState
 
     internal static void ApplyResponse(ServerReply value)
     {
-        Settings2().Ads = value.Response.Ads;
-        Settings2().Movies = value.Response.Movies;
-        Settings2().Courses = new List<Course>();
-        Settings2().Notifies = value.Response.Notifies;
-        Settings2().UserData = value.Response.UserData;
-        Settings2().Licenses = new List<License>();
+        Settings().Ads = value.Response.Ads;
+        Settings().Movies = value.Response.Movies;
+        Settings().Courses = new List<Course>();
+        Settings().Notifies = value.Response.Notifies;
+        Settings().UserData = value.Response.UserData;
+        Settings().Licenses = new List<License>();
         foreach (License license in value.Response.Licenses)
         {
-            Settings2().Licenses.Add(new License { Error = license.Error, Serial = license.Serial, Courses = license.Courses.Select(c => c).ToList() });
+            Settings().Licenses.Add(new License { Error = license.Error, Serial = license.Serial, Courses = license.Courses.Select(c => c).ToList() });
             foreach (Course course in license.Courses)
             {
                 course.Serial = license.Serial;
                 course.Watermark = license.Watermark;
-                Settings2().Courses.Add(course);
+                Settings().Courses.Add(course);
             }
         }
-        Settings2().Save();
+        Settings().Save();
     }
 
     private static void EnsureSingleInstance()
@@ -341,8 +341,8 @@ internal sealed partial class AppState
     internal static void LoadSettings()
     {
         Log.Write(StringDecoder.Decode(-597582302), false, false);
-        Settings2(MultiCourse.Settings.Load());
-        Settings2().Initialize();
+        Settings(MultiCourse.Settings.Load());
+        Settings().Initialize();
     }
 
     internal static void ProcessCommandLine()
@@ -396,8 +396,8 @@ internal sealed partial class AppState
                 return;
             }
         }
-        LicensePath2(argValue);
-        CurrentHeader2(header);
+        LicensePath(argValue);
+        CurrentHeader(header);
 
     }
 
@@ -430,7 +430,7 @@ internal sealed partial class AppState
 
         if (!restart)
         {
-            TimeSpan dist = DateTime.Now - AppState.StartTime2();
+            TimeSpan dist = DateTime.Now - StartTime();
             Log.Write(string.Format(StringDecoder.Decode(-597582054), value, dist.TotalMilliseconds), false, false);
         }
 
@@ -443,7 +443,7 @@ internal sealed partial class AppState
         //Environment.Exit() will not guarantee quit for some very rare cases
         try
         {
-            WindowNative.TerminateProcess(CurrentProcess2().Handle, code);
+            WindowNative.TerminateProcess(CurrentProcess().Handle, code);
         }
         catch { }
     }

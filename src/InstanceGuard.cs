@@ -39,10 +39,10 @@ internal static class InstanceGuard
     /// </summary>
     private static Process[] OtherInstances()
     {
-        Process current = AppState.CurrentProcess2();
+        Process current = AppState.CurrentProcess();
         string program = Path.GetFileName(Assembly.GetEntryAssembly().Location);
         return Process.GetProcessesByName(current.ProcessName)
-            .Concat(Process.GetProcessesByName(Path.GetFileNameWithoutExtension(AppState.ExePath2())).Where(p => Runs(p, program)))
+            .Concat(Process.GetProcessesByName(Path.GetFileNameWithoutExtension(AppState.ExePath())).Where(p => Runs(p, program)))
             .Where(p => p.Id != current.Id)
             .ToArray();
     }

@@ -8,10 +8,10 @@ internal sealed class MainWindow : Form
     public MainWindow()
     {
         Icon = AppState.AppIcon();
-        Text = AppState.CurrentHeader2()?.GetDescription();
+        Text = AppState.CurrentHeader()?.GetDescription();
         ListBox courses = new ListBox { Dock = DockStyle.Fill };
-        courses.Items.AddRange(AppState.Settings2().Courses.Select(c => c.DisplayName).ToArray<object>());
+        courses.Items.AddRange(AppState.Settings().Courses.Select(c => c.DisplayName).ToArray<object>());
         Controls.Add(courses);
-        AppState.MainForm2(this);
+        AppState.MainForm(this);
     }
 }

@@ -9,7 +9,7 @@ public class SettingsTests : AppTest
     [Fact]
     public void SettingsRoundTripThroughTheFile()
     {
-        File.Delete(AppState.SettingsPath2());
+        File.Delete(AppState.SettingsPath());
         Settings settings = Settings.Load();
         settings.Initialize();
         Assert.Empty(settings.Courses);
@@ -34,8 +34,8 @@ public class SettingsTests : AppTest
     [Fact]
     public void ApplyResponseSpreadsEachLicenceOverItsCoursesAndSaves()
     {
-        File.Delete(AppState.SettingsPath2());
-        AppState.Settings2(new Settings());
+        File.Delete(AppState.SettingsPath());
+        AppState.Settings(new Settings());
         ServerReply reply = new ServerReply
         {
             Response = new ServerResponse
@@ -50,7 +50,7 @@ public class SettingsTests : AppTest
 
         AppState.ApplyResponse(reply);
 
-        Assert.Equal(new[] { "a1/A/wa", "a2/A/wa", "b1/B/wb" }, AppState.Settings2().Courses.Select(c => c.Name + "/" + c.Serial + "/" + c.Watermark));
+        Assert.Equal(new[] { "a1/A/wa", "a2/A/wa", "b1/B/wb" }, AppState.Settings().Courses.Select(c => c.Name + "/" + c.Serial + "/" + c.Watermark));
         Assert.Equal(new[] { "A", "B" }, AppState.CollectSerials());
         Assert.Equal(3, Settings.Load().Courses.Count);
     }

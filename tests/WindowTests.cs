@@ -13,8 +13,8 @@ public class WindowTests : AppTest
     [Fact]
     public void MainWindowListsTheCoursesAndTitlesTheOpenedFile()
     {
-        AppState.Settings2(new Settings { Courses = new List<Course> { new Course { DisplayName = "First" }, new Course { DisplayName = "Second" } } });
-        AppState.CurrentHeader2(new Header { Info = new HeaderInfo { Serial = "S", Description = "Opened course" } });
+        AppState.Settings(new Settings { Courses = new List<Course> { new Course { DisplayName = "First" }, new Course { DisplayName = "Second" } } });
+        AppState.CurrentHeader(new Header { Info = new HeaderInfo { Serial = "S", Description = "Opened course" } });
 
         using MainWindow window = new MainWindow();
 
@@ -43,7 +43,7 @@ public class WindowTests : AppTest
             new BannerItem { Visible = true, Order = 1, UrlImage = imageLoads ? Image(120) : Path.Combine(Resources, "missing.png") },
             new BannerItem { Visible = false, Order = 0, UrlImage = Image(80) },
         };
-        AppState.Settings2(new Settings { Ads = new Ads { ShowBannerStatus = status, Banners = banners } });
+        AppState.Settings(new Settings { Ads = new Ads { ShowBannerStatus = status, Banners = banners } });
 
         using AdPopup popup = new AdPopup();
 

@@ -6,7 +6,7 @@ using System.Runtime.Serialization.Json;
 namespace MultiCourse
 {
     /// <summary>
-    /// Kept as DataContract JSON in the file at AppState.SettingsPath2().
+    /// Kept as DataContract JSON in the file at AppState.SettingsPath().
     /// </summary>
     [DataContract]
     internal sealed class Settings
@@ -39,10 +39,10 @@ namespace MultiCourse
         /// </summary>
         internal static Settings Load()
         {
-            if (!File.Exists(AppState.SettingsPath2()))
+            if (!File.Exists(AppState.SettingsPath()))
                 return new Settings();
 
-            using (FileStream stream = File.OpenRead(AppState.SettingsPath2()))
+            using (FileStream stream = File.OpenRead(AppState.SettingsPath()))
                 return (Settings)serializer.ReadObject(stream);
         }
 
@@ -59,8 +59,8 @@ namespace MultiCourse
 
         internal void Save()
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(AppState.SettingsPath2()));
-            using (FileStream stream = File.Create(AppState.SettingsPath2()))
+            Directory.CreateDirectory(Path.GetDirectoryName(AppState.SettingsPath()));
+            using (FileStream stream = File.Create(AppState.SettingsPath()))
                 serializer.WriteObject(stream, this);
         }
     }
