@@ -27,7 +27,7 @@ internal sealed partial class AppState
 
     private static void OnCheckTick()
     {
-        ExitReason? reason = Monitor2.RunDueChecks();
+        ExitReason? reason = SecurityMonitor.RunDueChecks();
         if (reason.HasValue)
             ExitApplication(reason.Value, false);
     }

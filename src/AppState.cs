@@ -316,13 +316,13 @@ internal sealed partial class AppState
             ExitApplication(ExitReason.VirtualMachineDetected, false);
         }
 
-        Monitor2.Register(ExitReason.IllegaProcessDetected, 1e3, IsIllegalProcessRunning);
-        Monitor2.Register(ExitReason.DebuggerDetected, 250, IsDebuggerAttached);
-        Monitor2.Register(ExitReason.DebuggerRemoved, 250, AdminChecker.DebuggerWasRemoved);
-        Monitor2.Register(ExitReason.RemoteDebuggerDetected, 250, IsRemoteDebuggerAttached);
-        Monitor2.Register(ExitReason.RemoteDesktopSessionDetected, 250, IsRemoteDesktopSession);
-        Monitor2.Register(ExitReason.GpuRecordersDetected, 3000, AreGpuRecordersRunning);
-        Monitor2.Register(ExitReason.AntiCaptureFailed, 500, HasAntiCaptureFailed);
+        SecurityMonitor.Register(ExitReason.IllegaProcessDetected, 1e3, IsIllegalProcessRunning);
+        SecurityMonitor.Register(ExitReason.DebuggerDetected, 250, IsDebuggerAttached);
+        SecurityMonitor.Register(ExitReason.DebuggerRemoved, 250, AdminChecker.DebuggerWasRemoved);
+        SecurityMonitor.Register(ExitReason.RemoteDebuggerDetected, 250, IsRemoteDebuggerAttached);
+        SecurityMonitor.Register(ExitReason.RemoteDesktopSessionDetected, 250, IsRemoteDesktopSession);
+        SecurityMonitor.Register(ExitReason.GpuRecordersDetected, 3000, AreGpuRecordersRunning);
+        SecurityMonitor.Register(ExitReason.AntiCaptureFailed, 500, HasAntiCaptureFailed);
 
     }
 

@@ -37,7 +37,7 @@ public abstract class AppTest
     private static void Main(string[] args)
     {
         AppState.RunSecurityChecks();
-        Monitor2.Register(ExitReason.DebuggerDetected, 250, () => args[0] == "true");
+        SecurityMonitor.Register(ExitReason.DebuggerDetected, 250, () => args[0] == "true");
         Thread.Sleep(10000);
     }
 }

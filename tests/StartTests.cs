@@ -41,14 +41,14 @@ public class StartTests : AppTest
     public void OnlyDueChecksRunAndTheFirstTrueGivesItsReason()
     {
         int runs = 0;
-        Monitor2.Register(ExitReason.GpuRecordersDetected, 60000, () => ++runs < 0);
+        SecurityMonitor.Register(ExitReason.GpuRecordersDetected, 60000, () => ++runs < 0);
 
-        Assert.Null(Monitor2.RunDueChecks());
-        Assert.Null(Monitor2.RunDueChecks());
+        Assert.Null(SecurityMonitor.RunDueChecks());
+        Assert.Null(SecurityMonitor.RunDueChecks());
         Assert.Equal(1, runs);
 
-        Monitor2.Register(ExitReason.AntiCaptureFailed, 0, () => true);
-        Monitor2.Register(ExitReason.IllegaProcessDetected, 0, () => true);
-        Assert.Equal(ExitReason.AntiCaptureFailed, Monitor2.RunDueChecks());
+        SecurityMonitor.Register(ExitReason.AntiCaptureFailed, 0, () => true);
+        SecurityMonitor.Register(ExitReason.IllegaProcessDetected, 0, () => true);
+        Assert.Equal(ExitReason.AntiCaptureFailed, SecurityMonitor.RunDueChecks());
     }
 }

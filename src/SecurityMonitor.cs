@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-internal static class Monitor2
+internal static class SecurityMonitor
 {
     private static readonly List<Check> checks = new List<Check>();
 
