@@ -49,7 +49,7 @@ internal sealed class AdPopup : Form
     }
     private void InitializeBanner()
     {
-        if (AppState.Settings().Ads == null || AppState.Settings().Ads.ShowBannerStatus == BannerStatus2.Disable) { return; }
+        if (AppState.Settings().Ads == null || AppState.Settings().Ads.ShowBannerStatus == BannerStatus.Disable) { return; }
         IEnumerable<BannerItem> banners = AppState.Settings().Ads.Banners?.Where(b => b.Visible);
         if (banners == null || banners.Count() == 0) { return; }
         BannerItem banner = banners.OrderBy(b => b.Order).First();

@@ -18,7 +18,7 @@ public class SettingsTests : AppTest
         settings.Licenses.Add(new License { Serial = "S1", Courses = new List<Course>() });
         settings.Serials.Add("S2");
         settings.Notifies.Add(new Notify("url", "text"));
-        settings.Ads = new Ads { ShowBannerStatus = BannerStatus2.Enable, Banners = new List<BannerItem> { new BannerItem { Order = 3 } } };
+        settings.Ads = new Ads { ShowBannerStatus = BannerStatus.Enable, Banners = new List<BannerItem> { new BannerItem { Order = 3 } } };
         settings.Save();
 
         Settings loaded = Settings.Load();
@@ -27,7 +27,7 @@ public class SettingsTests : AppTest
         Assert.Equal("S1", loaded.Licenses.Single().Serial);
         Assert.Equal("S2", loaded.Serials.Single());
         Assert.Equal(new Notify("url", "text"), loaded.Notifies.Single());
-        Assert.Equal(BannerStatus2.Enable, loaded.Ads.ShowBannerStatus);
+        Assert.Equal(BannerStatus.Enable, loaded.Ads.ShowBannerStatus);
         Assert.Equal(3, loaded.Ads.Banners.Single().Order);
     }
 

@@ -32,10 +32,10 @@ public class WindowTests : AppTest
     }
 
     [Theory]
-    [InlineData(BannerStatus2.Enable, true, 120)]
-    [InlineData(BannerStatus2.Enable, false, 0)]
-    [InlineData(BannerStatus2.Disable, true, 0)]
-    public void AdPopupShowsTheFirstVisibleBanner(BannerStatus2 status, bool imageLoads, int width)
+    [InlineData(BannerStatus.Enable, true, 120)]
+    [InlineData(BannerStatus.Enable, false, 0)]
+    [InlineData(BannerStatus.Disable, true, 0)]
+    public void AdPopupShowsTheFirstVisibleBanner(BannerStatus status, bool imageLoads, int width)
     {
         List<BannerItem> banners = new List<BannerItem>
         {
@@ -48,7 +48,7 @@ public class WindowTests : AppTest
         using AdPopup popup = new AdPopup();
 
         Assert.Equal(width > 0, popup.AdShown());
-        Assert.Equal(status == BannerStatus2.Enable && !imageLoads, popup.ErrorMessage() != null);
+        Assert.Equal(status == BannerStatus.Enable && !imageLoads, popup.ErrorMessage() != null);
         if (popup.AdShown())
             Assert.Equal(width, popup.Width);
     }

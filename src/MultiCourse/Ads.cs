@@ -4,12 +4,12 @@ namespace MultiCourse
 {
     public sealed class Ads
     {
-        public BannerStatus2 ShowBannerStatus { get; set; }
+        public BannerStatus ShowBannerStatus { get; set; }
 
         public List<BannerItem> Banners { get; set; }
     }
 
-    public enum BannerStatus2
+    public enum BannerStatus
     {
         Disable,
         Enable
