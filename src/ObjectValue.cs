@@ -33,7 +33,7 @@ internal sealed class ObjectValue : TypedValue
 	/// </summary>
 	public override TypedValue CopyFrom(TypedValue clone)
 	{
-		this.cqj(clone.emi());
+		this.Type(clone.Type());
 		this.Value2(clone.Value());
 		return this;
 	}
@@ -45,7 +45,7 @@ internal sealed class ObjectValue : TypedValue
 	{
 		ObjectValue copy = new ObjectValue();
 		copy.Value2(this.value);
-		copy.cqj(this.emi());
+		copy.Type(this.Type());
 		return copy;
 	}
 }

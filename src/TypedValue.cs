@@ -13,12 +13,12 @@ internal abstract class TypedValue
 
 	public abstract TypedValue Clone();
 
-	public Type emi()
+	public Type Type()
 	{
 		return this.type;
 	}
 
-	public void cqj(Type value)
+	public void Type(Type value)
 	{
 		this.type = value;
 	}

@@ -76,14 +76,14 @@ public class LibraryTests
     {
         ObjectValue original = new ObjectValue();
         original.Value(new object());
-        original.cqj(typeof(object));
+        original.Type(typeof(object));
 
         TypedValue copy = new ObjectValue().CopyFrom(original);
         TypedValue clone = original.Clone();
 
         Assert.Same(original.Value(), copy.Value());
-        Assert.Equal(typeof(object), copy.emi());
+        Assert.Equal(typeof(object), copy.Type());
         Assert.Same(original.Value(), clone.Value());
-        Assert.Equal(typeof(object), clone.emi());
+        Assert.Equal(typeof(object), clone.Type());
     }
 }
