@@ -47,24 +47,24 @@ internal static class StoreProbe
         for (int i = 0; i < sample.Length; i++)
         {
             byte value = sample[i];
-            store.__n2567b99cba0bf78aa042de26(i, ref value);
+            store.WriteAt(i, ref value);
         }
 
-        if (store.__n9bcedab8aa9071351ac661cc() != sample.Length)
+        if (store.Count() != sample.Length)
         {
             return false;
         }
 
         for (int i = 0; i < sample.Length; i++)
         {
-            store.__n9bcedab8aa9071351ac661cc(i, out byte value);
+            store.ReadAt(i, out byte value);
             if (value != sample[i])
                 return false;
         }
 
         store.Clear();
 
-        if (store.__n9bcedab8aa9071351ac661cc() != 0)
+        if (store.Count() != 0)
             return false;
 
         return true;
