@@ -12,9 +12,9 @@ public class ContextHolder
 	{
 	}
 
-	public ContextHolder(Host news)
+	public ContextHolder(Host host)
 	{
-		this.Host(news);
+		this.Host(host);
 	}
 
 	public Host Host()

@@ -65,8 +65,8 @@ sealed class LevelAttribute : Attribute
 {
     public readonly byte Level;
 
-    public LevelAttribute(byte name)
+    public LevelAttribute(byte level)
     {
-        Level = name;
+        Level = level;
     }
 }

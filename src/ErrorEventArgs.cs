@@ -32,22 +32,22 @@ public sealed class ErrorEventArgs : EventArgs
         return context;
     }
 
-    public string Title2()
+    public string Title()
     {
         return title;
     }
 
-    public string Message2()
+    public string Message()
     {
         return message;
     }
 
-    public string Detail2()
+    public string Detail()
     {
         return detail;
     }
 
-    public uint? Code2()
+    public uint? Code()
     {
         return code;
     }
