@@ -16,20 +16,19 @@ internal sealed class RadixNumber
 		this.Value(number);
 		StringBuilder stringBuilder = new StringBuilder();
 		int index;
-		bool flag;
 		// A do-while so that zero still yields one digit, the first alphabet character.
 		do
 		{
 			// The number must be non-negative, because a negative remainder would give a negative
 			// index.
-			index = (int)(number % (long)this.alphabet.Length);
+			index = (int)(number % this.alphabet.Length);
 			stringBuilder.Append(this.alphabet[index]);
-			flag = (number = number / (long)this.alphabet.Length) != 0L;
+			number /= this.alphabet.Length;
 		}
-		while (flag);
+		while (number != 0L);
 		// Digits are appended least significant first, so they are reversed. With a 10-character
 		// alphabet, 305 appends 5, 0, 3 and reads 3, 0, 5.
-		this.Text(new string(stringBuilder.ToString().Reverse<char>().ToArray<char>()));
+		this.Text(new string(stringBuilder.ToString().Reverse().ToArray()));
 	}
 
 	public RadixNumber(string number)
@@ -37,13 +36,13 @@ internal sealed class RadixNumber
 		this.Text(number);
 		// Each character adds its alphabet position times the alphabet length to the power of its
 		// distance from the right end. An empty string gives 0.
-		int num = 0;
-		while (num < this.Text().Length)
+		int position = 0;
+		while (position < this.Text().Length)
 		{
-			char value = this.Text()[this.Text().Length - 1 - num];
-			int num2 = this.alphabet.IndexOf(value);
-			this.Value(this.Value() + (long)num2 * (long)Math.Pow((double)this.alphabet.Length, (double)num));
-			num++;
+			char value = this.Text()[this.Text().Length - 1 - position];
+			int digit = this.alphabet.IndexOf(value);
+			this.Value(this.Value() + digit * (long)Math.Pow(this.alphabet.Length, position));
+			position++;
 		}
 	}
 
