@@ -6,13 +6,11 @@ public static class FourCcConverter
 {
     public static string FormatFourCc(uint type)
     {
-        string typeStr = string.Format(StringDecoder.Decode(-597562939),
+        return string.Format(StringDecoder.Decode(-597562939),
                                        (char)(type & 0xFF),
                                        (char)((type >> 8) & 0xFF),
                                        (char)((type >> 16) & 0xFF),
                                        (char)((type >> 24) & 0xFF));
-
-        return typeStr;
     }
 
     public static uint ParseFourCc(string str)
@@ -22,8 +20,7 @@ public static class FourCcConverter
 
         byte[] bytes = Encoding.ASCII.GetBytes(str);
 
-        uint type = (uint)bytes[0] | ((uint)bytes[1] << 8) | ((uint)bytes[2] << 16) | ((uint)bytes[3] << 24);
-        return type;
+        return (uint)bytes[0] | ((uint)bytes[1] << 8) | ((uint)bytes[2] << 16) | ((uint)bytes[3] << 24);
     }
 
     public static void WriteFourCc(string str, IntPtr ptr)

@@ -44,19 +44,18 @@ internal sealed class RegistryEntry
 	/// True writes the handler keys under the current user, and false deletes the whole tree for
 	/// AppName.
 	/// </summary>
-	public void Register(bool value_state)
+	public void Register(bool register)
 	{
-		bool flag = value_state;
-		if (flag)
+		if (register)
 		{
 			using RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(StringDecoder.cdu(-597570676) + this.AppName());
 			// A null name sets the key's default value.
 			registryKey.SetValue(null, this.AppName());
 			registryKey.SetValue(StringDecoder.cdu(-597570460), string.Empty);
-			using RegistryKey registryKey2 = registryKey.CreateSubKey(StringDecoder.cdu(-597570441));
-			registryKey2.SetValue(null, this.IconPath());
-			using RegistryKey registryKey3 = registryKey.CreateSubKey(StringDecoder.cdu(-597570495));
-			registryKey3.SetValue(null, this.Command());
+			using RegistryKey iconKey = registryKey.CreateSubKey(StringDecoder.cdu(-597570441));
+			iconKey.SetValue(null, this.IconPath());
+			using RegistryKey commandKey = registryKey.CreateSubKey(StringDecoder.cdu(-597570495));
+			commandKey.SetValue(null, this.Command());
 		}
 		else
 		{
