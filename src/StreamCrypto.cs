@@ -8,9 +8,9 @@ using System.IO;
 static class StreamCrypto
 {
   /// <summary>The public exponent (65537).</summary>
-  private static readonly LargeInteger ayd = LargeInteger.ValueOf(65537ul);
+  private static readonly LargeInteger publicExponent = LargeInteger.ValueOf(65537ul);
   /// <summary>The source of random data.</summary>
-  private static readonly RandomSource aye = new RandomSource();
+  private static readonly RandomSource randomSource = new RandomSource();
   /// <summary>Wraps the specified data stream with an RSA cipher whose
   /// modulus is built from the given bytes followed by the decoded Base64 text.</summary>
   /// <param name="source">The data stream to be wrapped.</param>
@@ -26,14 +26,12 @@ static class StreamCrypto
     // the modulus; swapping the two copies would produce a different key.
     Buffer.BlockCopy(source_bits, 0, dest_bits, key_prefix.Length, source_bits.Length);
     LargeInteger modulus = new LargeInteger(1, dest_bits);
-    RsaKeyParameters key_params = new RsaKeyParameters(false, modulus, ayd);
+    RsaKeyParameters key_params = new RsaKeyParameters(false, modulus, publicExponent);
     KeyedCipher cipher = new KeyedCipher(new CipherConfig(false, key_params, false));
     CryptoContext context = new CryptoContext();
     context.Initialize(cipher.GetKeyMaterial());
-    CryptoContext used_context = context;
     // The same cipher instance feeds the source adapter and supplied the key material for the
     // context.
-    Stream result = new CryptoStream(new StreamSourceAdapter(source, cipher), used_context, aye, false);
-    return result;
+    return new CryptoStream(new StreamSourceAdapter(source, cipher), context, randomSource, false);
   }
 }

@@ -59,9 +59,7 @@ namespace HashTools
             // mismatched pair.
             var filesize = new FileInfo(file).Length;
 
-            var fc = new FileConfig {Path = createpath, Hash = hash, Length = filesize};
-
-            return fc;
+            return new FileConfig {Path = createpath, Hash = hash, Length = filesize};
         }
 
         /// <summary>
@@ -88,8 +86,7 @@ namespace HashTools
             {
                 // Files that vanish between listing and hashing are skipped rather than failing
                 // the whole list.
-                var add = !(File.Exists(file));
-                if (add)
+                if (!File.Exists(file))
                 {
                     continue;
                 }
