@@ -6,5 +6,5 @@ internal static class AppConstants
 
     internal const bool EnableValidation = true;
 
-    internal const bool EnableTelemetry = true;
+    internal const bool EnableAds = true;
 }

@@ -109,8 +109,7 @@ internal sealed partial class AppState
             }
         }
 
-        string[] filters = filterStrings.ToArray();
-        return filters;
+        return filterStrings.ToArray();
     }
 
     internal static Icon AppIcon()
@@ -266,7 +265,7 @@ internal sealed partial class AppState
         Settings().Licenses = new List<License>();
         foreach (License license in value.Response.Licenses)
         {
-            Settings().Licenses.Add(new License { Error = license.Error, Serial = license.Serial, Courses = license.Courses.Select(c => c).ToList() });
+            Settings().Licenses.Add(new License { Error = license.Error, Serial = license.Serial, Courses = license.Courses.ToList() });
             foreach (Course course in license.Courses)
             {
                 course.Serial = license.Serial;
@@ -285,7 +284,6 @@ internal sealed partial class AppState
             Log.Write(StringDecoder.Decode(-597582564), false, true);
             ExitApplication(ExitReason.KillOtherInstanceErrorReachMaximumeRetry, false);
         }
-        return;
     }
 
     internal static void RunSecurityChecks()
@@ -403,7 +401,7 @@ internal sealed partial class AppState
 
     internal static void StartAdPopup()
     {
-        if (AppConstants.EnableTelemetry)
+        if (AppConstants.EnableAds)
         {
             Log.Write(StringDecoder.Decode(-597582037), false, false);
             new Thread(ShowAdPopup).Start();
@@ -424,14 +422,14 @@ internal sealed partial class AppState
         }
     }
 
-    internal static void ExitApplication(ExitReason value, bool restart)
+    internal static void ExitApplication(ExitReason reason, bool restart)
     {
-        int code = (int)value;
+        int code = (int)reason;
 
         if (!restart)
         {
             TimeSpan dist = DateTime.Now - StartTime();
-            Log.Write(string.Format(StringDecoder.Decode(-597582054), value, dist.TotalMilliseconds), false, false);
+            Log.Write(string.Format(StringDecoder.Decode(-597582054), reason, dist.TotalMilliseconds), false, false);
         }
 
         try
