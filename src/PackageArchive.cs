@@ -221,7 +221,6 @@ public sealed class PackageArchive
                 using (FileStream outStream = File.Open(destPath, FileMode.Create, FileAccess.Write, FileShare.Write))
                 {
                     CopyRange(inStream, outStream, info.Offset(), info.Size());
-                    outStream.Dispose();
                 }
 
                 FileEntry.ApplyTimestamp(destPath, info.Timestamp());
