@@ -109,7 +109,8 @@ internal sealed partial class AppState
             }
         }
 
-        return filterStrings.ToArray();
+        string[] filters = filterStrings.ToArray();
+        return filters;
     }
 
     internal static Icon AppIcon()
@@ -265,7 +266,7 @@ internal sealed partial class AppState
         Settings().Licenses = new List<License>();
         foreach (License license in value.Response.Licenses)
         {
-            Settings().Licenses.Add(new License { Error = license.Error, Serial = license.Serial, Courses = license.Courses.ToList() });
+            Settings().Licenses.Add(new License { Error = license.Error, Serial = license.Serial, Courses = license.Courses.Select(c => c).ToList() });
             foreach (Course course in license.Courses)
             {
                 course.Serial = license.Serial;
